@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using System.Management;
+using NetFwTypeLib;
+
+namespace VeltaLor.Models.Security
+{
+    public class FirewallCheck : SecurityCheck
+    {
+        public FirewallCheck()
+            : base("Firewall")
+        {
+            DisplayName = "Internet Firewall";
+            Description = "It's important to have an internet firewall enabled to protected you from viruses and malware.";
+            SummaryDescription = "No firewall is currently enabled, so VeltaLor will turn on the Windows Firewall.";
+        }
+
+        /// <summary>
+        /// A problem is reported only when no registered firewall product and no Windows Firewall
+        /// current profile is enabled.
+        /// </summary>
+        public override void Scan()
+        {
+            ManagementScope mgmtScope;
+
+            ObjectQuery queryObj = new ObjectQuery("SELECT * FROM FirewallProduct");
+
+            ManagementObjectSearcher searcher;
+
+            ManagementObjectCollection products;
+
+            bool enabled = false;
+
+            // SecurityCenter2 is tried first. On a ManagementException, the older SecurityCenter
+            // namespace is queried the same way, and errors there are not caught.
+            try
+            {
+                mgmtScope = new ManagementScope("\\root\\SecurityCenter2");
+
+                mgmtScope.Connect();
+
+                searcher = new ManagementObjectSearcher(mgmtScope, queryObj);
+
+                products = searcher.Get();
+
+                foreach (ManagementObject product in products)
+                {
+                    if ((bool)product.GetPropertyValue("Enabled"))
+                    {
+                        enabled = true;
+                    }
+                }
+            }
+            catch (ManagementException)
+            {
+                mgmtScope = new ManagementScope("\\root\\SecurityCenter");
+
+                mgmtScope.Connect();
+
+                searcher = new ManagementObjectSearcher(mgmtScope, queryObj);
+
+                products = searcher.Get();
+
+                foreach (ManagementObject product in products)
+                {
+                    if ((bool)product.GetPropertyValue("Enabled"))
+                    {
+                        enabled = true;
+                    }
+                }
+            }
+
+            // The Windows Firewall is checked after third-party products, so it alone can clear
+            // the problem. With false, GetTypeFromProgID returns null instead of throwing when the
+            // ProgID is not registered.
+            Type type = Type.GetTypeFromProgID("HNetCfg.FwMgr", false);
+
+            INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type);
+
+            var winEnabled = mgr.LocalPolicy.CurrentProfile.FirewallEnabled;
+
+            mgr = null;
+
+            type = null;
+
+            if (winEnabled)
+                enabled = true;
+
+            ProblemFound = !enabled;
+        }
+        public override void Repair()
+        {
+            Type type = Type.GetTypeFromProgID("HNetCfg.FwMgr", false);
+
+            INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type);
+
+            // Resets the Windows Firewall to its default configuration, not just its enabled
+            // state.
+            mgr.RestoreDefaults();
+
+            mgr = null;
+
+            type = null;
+
+            RaiseRepairFinished();
+        }
+    }
+}
