@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Shell32;
 
 namespace VeltaLor.Models.HardDriveCleanup
 {
