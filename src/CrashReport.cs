@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Web;
+using System.Xml.Serialization;
+
+namespace VeltaLor
+{
+    /// <summary>
+    /// What is sent to the crash report server. Every member is a public string so that
+    /// XmlSerializer writes it.
+    /// </summary>
+    [Serializable]
+    public class CrashReport
+    {
+        public string ExceptionType { get; set; }
+        public string ExceptionMessage { get; set; }
+        /// <summary>
+        /// The exception's full text, inner exceptions and their stack traces included.
+        /// </summary>
+        public string StackTrace { get; set; }
+        public string AdditionalInformation { get; set; }
+        public string Silent { get; set; }
+        public string Version { get; set; }
+        public string OperatingSystem { get; set; }
+        public string Time { get; set; }
+
+        public CrashReport()
+        { }
+
+        public CrashReport(Exception ex, string additionalInformation, bool silent)
+        {
+            ExceptionType = ex.GetType().FullName;
+            ExceptionMessage = ex.Message;
+            StackTrace = ex.ToString();
+            AdditionalInformation = additionalInformation;
+            Silent = silent.ToString();
+            Version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            OperatingSystem = Environment.OSVersion.ToString();
+            Time = DateTime.Now.ToString("o");
+        }
+
+        /// <summary>
+        /// Sends the report on a background thread, the way CrashReportView does, without showing
+        /// anything; any failure is swallowed.
+        /// </summary>
+        public static void SilentlyReportCrash(Exception ex, string additionalInformation)
+        {
+            new Thread(() =>
+            {
+                try
+                {
+                    var stream = new MemoryStream();
+                    new XmlSerializer(typeof(CrashReport)).Serialize(stream, new CrashReport(ex, additionalInformation, true));
+                    string xml = System.Text.Encoding.Default.GetString(stream.ToArray());
+
+                    WebClient client = new WebClient();
+                    client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                    client.Headers["Content-type"] = "application/x-www-form-urlencoded";
+                    client.UploadString("http://www.crash-reports.example/cr/" + Program.GetUserId(), "report=" + HttpUtility.UrlEncode(xml));
+                }
+                catch
+                {
+                }
+            }) { IsBackground = true }.Start();
+        }
+    }
+}
