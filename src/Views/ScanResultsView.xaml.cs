@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using VeltaLor.ViewModels;
+using VeltaLor.ViewModels.Autostarts;
+using VeltaLor.Views.ScanCategoryResultsViews;
 
 namespace VeltaLor.Views
 {
@@ -44,6 +46,14 @@ namespace VeltaLor.Views
             _scan.CurrentCategory = category;
             overview.Visibility = Visibility.Collapsed;
             currentCategory.Visibility = Visibility.Visible;
+        }
+
+        private void Autostart_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            var autostart = (sender as FrameworkElement).DataContext as AutostartViewModel;
+            var window = new BorderlessWindow(new AutostartDetailsView(autostart), true);
+            window.Owner = Window.GetWindow(this);
+            window.ShowDialog();
         }
 
         private void Back_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -57,6 +57,7 @@ namespace VeltaLor.Views
 			// Like the autostart manager, this is modal: the start screen stays inert until the
 			// scan window closes.
 			var window = new BorderlessWindow(scanView, true);
+			window.DataContext = _scan;
 			window.Owner = Window.GetWindow(this);
 			window.ShowDialog();
 		}

@@ -11,7 +11,7 @@ namespace VeltaLor.Views.ScanCategoryScanViews
     public partial class WebBrowserCategoryScanView : UserControl
     {
         /// <summary>
-        /// The layout is an empty grid, and this control holds no logic of its own.
+        /// The layout lists the browsers, and this control holds no logic of its own.
         /// </summary>
         public WebBrowserCategoryScanView()
         {
