@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Xml.Serialization;
+using Xunit;
+
+namespace VeltaLor.Tests
+{
+    public class CrashReportTests
+    {
+        [Fact]
+        public void TheReportsXmlCarriesTheExceptionAndTheAdditionalInformation()
+        {
+            var ex = new InvalidOperationException("outer failure", new ArgumentException("inner failure"));
+            var stream = new MemoryStream();
+            new XmlSerializer(typeof(CrashReport)).Serialize(stream, new CrashReport(ex, "while testing", false));
+            var xml = Encoding.UTF8.GetString(stream.ToArray());
+
+            Assert.Contains("<ExceptionType>System.InvalidOperationException</ExceptionType>", xml);
+            Assert.Contains("<ExceptionMessage>outer failure</ExceptionMessage>", xml);
+            Assert.Contains("inner failure", xml);
+            Assert.Contains("<AdditionalInformation>while testing</AdditionalInformation>", xml);
+            Assert.Contains("<Silent>False</Silent>", xml);
+        }
+
+        [Fact]
+        public void SilentlyReportCrashPostsTheReportToTheCrashServer()
+        {
+            using (var proxy = new LocalProxy(url => ""))
+            {
+                CrashReport.SilentlyReportCrash(new Exception("silent failure"), "during enumeration");
+
+                Assert.True(proxy.Received.WaitOne(10000));
+                Assert.Equal("POST www.crash-reports.example/cr/0", proxy.Requests[0]);
+                var report = HttpUtility.ParseQueryString(proxy.Bodies[0])["report"];
+                Assert.Contains("<ExceptionMessage>silent failure</ExceptionMessage>", report);
+                Assert.Contains("<AdditionalInformation>during enumeration</AdditionalInformation>", report);
+                Assert.Contains("<Silent>True</Silent>", report);
+            }
+        }
+    }
+}
