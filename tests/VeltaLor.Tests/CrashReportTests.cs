@@ -31,9 +31,15 @@ namespace VeltaLor.Tests
             {
                 CrashReport.SilentlyReportCrash(new Exception("silent failure"), "during enumeration");
 
-                Assert.True(proxy.Received.WaitOne(10000));
-                Assert.Equal("POST www.crash-reports.example/cr/0", proxy.Requests[0]);
-                var report = HttpUtility.ParseQueryString(proxy.Bodies[0])["report"];
+                // Silent reports of earlier tests may still come in: wait for this one.
+                int index = -1;
+                while (index < 0 && proxy.Received.WaitOne(10000))
+                    lock (proxy.Requests)
+                        index = proxy.Bodies.FindIndex(x => x.Contains("silent+failure"));
+
+                Assert.True(index >= 0);
+                Assert.Equal("POST www.crash-reports.example/cr/0", proxy.Requests[index]);
+                var report = HttpUtility.ParseQueryString(proxy.Bodies[index])["report"];
                 Assert.Contains("<ExceptionMessage>silent failure</ExceptionMessage>", report);
                 Assert.Contains("<AdditionalInformation>during enumeration</AdditionalInformation>", report);
                 Assert.Contains("<Silent>True</Silent>", report);

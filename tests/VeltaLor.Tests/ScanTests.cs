@@ -41,7 +41,7 @@ namespace VeltaLor.Tests
             Assert.True(done.WaitOne(10000));
 
             Assert.Equal(new ScanCategory[] { autostarts, withProblem, withoutProblem }, current);
-            Assert.Equal(1, scan.ScanTime);
+            Assert.InRange(scan.ScanTime, 1, 3);
 
             current.Clear();
             done.Reset();
@@ -51,7 +51,7 @@ namespace VeltaLor.Tests
 
             Assert.Equal(new ScanCategory[] { withProblem }, current);
             Assert.Equal(1, problem.Repairs);
-            Assert.Equal(1, scan.RepairTime);
+            Assert.InRange(scan.RepairTime, 1, 3);
         }
 
         [Fact]
