@@ -12,6 +12,10 @@ namespace VeltaLor.Models.HardDriveCleanup
         const int SHERB_NOPROGRESSUI = 0x2;
         const int SHERB_NOSOUND = 0x4;
 
+        /// <summary>
+        /// The 64-bit layout: the program builds as AnyCPU without Prefer32Bit, so it runs as a
+        /// 64-bit process on 64-bit Windows.
+        /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         struct SHQUERYRBINFO
         {
