@@ -8,21 +8,11 @@ using Xunit;
 
 namespace VeltaLor.Tests
 {
-    public class AutostartTests : IDisposable
+    public class AutostartTests : RegistryTest
     {
         const string Missing = "VeltaLorTestMissing";
         const string Microsoft = "VeltaLorTestMicrosoft";
         static readonly string MicrosoftFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Microsoft.VisualStudio.TestPlatform.ObjectModel.dll");
-
-        public AutostartTests()
-        {
-            TestRegistry.Clear();
-        }
-
-        public void Dispose()
-        {
-            TestRegistry.Clear();
-        }
 
         static void repair(AutostartsCategory category)
         {

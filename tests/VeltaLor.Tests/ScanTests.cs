@@ -11,18 +11,8 @@ using Xunit;
 
 namespace VeltaLor.Tests
 {
-    public class ScanTests : IDisposable
+    public class ScanTests : RegistryTest
     {
-        public ScanTests()
-        {
-            TestRegistry.Clear();
-        }
-
-        public void Dispose()
-        {
-            TestRegistry.Clear();
-        }
-
         [Fact]
         public void AScanRunsItsCategoriesInOrderThenRepairsOnlyThoseWithRecommendations()
         {

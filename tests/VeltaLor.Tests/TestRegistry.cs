@@ -38,6 +38,22 @@ namespace VeltaLor.Tests
     }
 
     /// <summary>
+    /// A test that seeds the registry: the seeded keys are cleared before and after it.
+    /// </summary>
+    public abstract class RegistryTest : IDisposable
+    {
+        protected RegistryTest()
+        {
+            TestRegistry.Clear();
+        }
+
+        public void Dispose()
+        {
+            TestRegistry.Clear();
+        }
+    }
+
+    /// <summary>
     /// A check whose problem and repair the test decides; it waits a little in both so that a
     /// scan's and a repair's time can be seen.
     /// </summary>

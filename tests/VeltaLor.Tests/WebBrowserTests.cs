@@ -8,18 +8,8 @@ using Xunit;
 
 namespace VeltaLor.Tests
 {
-    public class WebBrowserTests : IDisposable
+    public class WebBrowserTests : RegistryTest
     {
-        public WebBrowserTests()
-        {
-            TestRegistry.Clear();
-        }
-
-        public void Dispose()
-        {
-            TestRegistry.Clear();
-        }
-
         static void scan(WebBrowserCategory category)
         {
             var done = new ManualResetEvent(false);
