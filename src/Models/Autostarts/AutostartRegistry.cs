@@ -17,7 +17,11 @@ namespace VeltaLor.Models.Autostarts
         public string Command { get; set; }
 
         public AutostartRegistry(RegistryKey key, string name, string command, bool user)
-            : base(split(command).Groups["path"].Value, split(command).Groups["args"].Value, name, user, typeof(AutostartRegistry))
+            : this(key, name, command, user, split(command))
+        { }
+
+        AutostartRegistry(RegistryKey key, string name, string command, bool user, Match parts)
+            : base(parts.Groups["path"].Value, parts.Groups["args"].Value, name, user, typeof(AutostartRegistry))
         {
             Key = new SerializableRegistryKey(key);
             Name = name;
