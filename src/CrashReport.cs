@@ -43,6 +43,29 @@ namespace VeltaLor
         }
 
         /// <summary>
+        /// The serialized bytes are decoded with the system's default code page before being
+        /// form-encoded.
+        /// </summary>
+        public string ToXml()
+        {
+            var stream = new MemoryStream();
+            new XmlSerializer(typeof(CrashReport)).Serialize(stream, this);
+            return System.Text.Encoding.Default.GetString(stream.ToArray());
+        }
+
+        /// <summary>
+        /// Sends a serialized report to the report server. The XML is URL-encoded because it is
+        /// sent as the value of the form field "report".
+        /// </summary>
+        public static void Upload(string xml)
+        {
+            WebClient client = new WebClient();
+            client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
+            client.Headers["Content-type"] = "application/x-www-form-urlencoded";
+            client.UploadString("http://www.crash-reports.example/cr/" + Program.GetUserId(), "report=" + HttpUtility.UrlEncode(xml));
+        }
+
+        /// <summary>
         /// Sends the report on a background thread, the way CrashReportView does, without showing
         /// anything; any failure is swallowed.
         /// </summary>
@@ -52,14 +75,7 @@ namespace VeltaLor
             {
                 try
                 {
-                    var stream = new MemoryStream();
-                    new XmlSerializer(typeof(CrashReport)).Serialize(stream, new CrashReport(ex, additionalInformation, true));
-                    string xml = System.Text.Encoding.Default.GetString(stream.ToArray());
-
-                    WebClient client = new WebClient();
-                    client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    client.Headers["Content-type"] = "application/x-www-form-urlencoded";
-                    client.UploadString("http://www.crash-reports.example/cr/" + Program.GetUserId(), "report=" + HttpUtility.UrlEncode(xml));
+                    Upload(new CrashReport(ex, additionalInformation, true).ToXml());
                 }
                 catch
                 {

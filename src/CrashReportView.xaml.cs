@@ -43,12 +43,7 @@ namespace VeltaLor
 
                 //Extract crash information and create a CrashReport object containing this information
                 _crashReport = new CrashReport(_ex, "", false);
-                XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(CrashReport));
-                MemoryStream stream = new MemoryStream();
-                serializer.Serialize(stream, _crashReport);
-                // The serialized bytes are decoded with the system's default code page before
-                // being form-encoded.
-                string xml = System.Text.Encoding.Default.GetString(stream.ToArray());
+                string xml = _crashReport.ToXml();
 
                 Dispatcher.BeginInvoke((Action)delegate()
                 {
@@ -58,16 +53,7 @@ namespace VeltaLor
                 //Send the crash report to the report server
                 try
                 {
-                    WebClient client = new WebClient();
-                    string uri = "http://www.crash-reports.example/cr/" + Program.GetUserId();
-                    // The XML is URL-encoded because it is sent as the value of the form field
-                    // "report".
-                    string body = HttpUtility.UrlEncode(xml);
-                    string postData = "report=" + body;
-
-                    client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    client.Headers["Content-type"] = "application/x-www-form-urlencoded";
-                    client.UploadString(uri, postData);
+                    CrashReport.Upload(xml);
                 }
                 catch (Exception crashReportEx)
                 {
