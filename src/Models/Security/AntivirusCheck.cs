@@ -28,32 +28,9 @@ namespace VeltaLor.Models.Security
             SummaryDescription = "No antivirus program is installed, so VeltaLor will install the free Microsoft Security Essentials.";
         }
 
-        /// <summary>
-        /// SecurityCenter2 is tried first and, on a ManagementException, the older SecurityCenter
-        /// namespace, as FirewallCheck does.
-        /// </summary>
         public override void Scan()
         {
-            ObjectQuery queryObj = new ObjectQuery("SELECT * FROM AntiVirusProduct");
-            int count;
-
-            try
-            {
-                count = countProducts("\\root\\SecurityCenter2", queryObj);
-            }
-            catch (ManagementException)
-            {
-                count = countProducts("\\root\\SecurityCenter", queryObj);
-            }
-
-            ProblemFound = count == 0;
-        }
-
-        static int countProducts(string scope, ObjectQuery query)
-        {
-            var mgmtScope = new ManagementScope(scope);
-            mgmtScope.Connect();
-            return new ManagementObjectSearcher(mgmtScope, query).Get().Count;
+            ProblemFound = GetSecurityCenterProducts(new ObjectQuery("SELECT * FROM AntiVirusProduct")).Count == 0;
         }
 
         public override void Repair()

@@ -21,52 +21,15 @@ namespace VeltaLor.Models.Security
         /// </summary>
         public override void Scan()
         {
-            ManagementScope mgmtScope;
-
             ObjectQuery queryObj = new ObjectQuery("SELECT * FROM FirewallProduct");
-
-            ManagementObjectSearcher searcher;
-
-            ManagementObjectCollection products;
 
             bool enabled = false;
 
-            // SecurityCenter2 is tried first. On a ManagementException, the older SecurityCenter
-            // namespace is queried the same way, and errors there are not caught.
-            try
+            foreach (ManagementBaseObject product in GetSecurityCenterProducts(queryObj))
             {
-                mgmtScope = new ManagementScope("\\root\\SecurityCenter2");
-
-                mgmtScope.Connect();
-
-                searcher = new ManagementObjectSearcher(mgmtScope, queryObj);
-
-                products = searcher.Get();
-
-                foreach (ManagementObject product in products)
+                if ((bool)product.GetPropertyValue("Enabled"))
                 {
-                    if ((bool)product.GetPropertyValue("Enabled"))
-                    {
-                        enabled = true;
-                    }
-                }
-            }
-            catch (ManagementException)
-            {
-                mgmtScope = new ManagementScope("\\root\\SecurityCenter");
-
-                mgmtScope.Connect();
-
-                searcher = new ManagementObjectSearcher(mgmtScope, queryObj);
-
-                products = searcher.Get();
-
-                foreach (ManagementObject product in products)
-                {
-                    if ((bool)product.GetPropertyValue("Enabled"))
-                    {
-                        enabled = true;
-                    }
+                    enabled = true;
                 }
             }
 

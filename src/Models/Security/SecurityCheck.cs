@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Management;
+
 namespace VeltaLor.Models.Security
 {
     /// <summary>
@@ -23,6 +27,30 @@ namespace VeltaLor.Models.Security
 
         public abstract void Scan();
         public abstract void Repair();
+
+        /// <summary>
+        /// The products that answer a query to Security Center. SecurityCenter2 is tried first. On a
+        /// ManagementException, the older SecurityCenter namespace is queried the same way, and
+        /// errors there are not caught.
+        /// </summary>
+        protected static List<ManagementBaseObject> GetSecurityCenterProducts(ObjectQuery query)
+        {
+            try
+            {
+                return getProducts("\\root\\SecurityCenter2", query);
+            }
+            catch (ManagementException)
+            {
+                return getProducts("\\root\\SecurityCenter", query);
+            }
+        }
+
+        static List<ManagementBaseObject> getProducts(string scope, ObjectQuery query)
+        {
+            var mgmtScope = new ManagementScope(scope);
+            mgmtScope.Connect();
+            return new ManagementObjectSearcher(mgmtScope, query).Get().Cast<ManagementBaseObject>().ToList();
+        }
 
         protected void RaiseRepairFinished()
         {
