@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Serialization;
 using VeltaLor.Models;
+using VeltaLor.Models.Autostarts;
 using VeltaLor.Models.ScanCategories;
 using Xunit;
 
@@ -88,6 +90,22 @@ namespace VeltaLor.Tests
 
             Assert.Equal("/opt/my tools/updater.exe", autostart.FilePath);
             Assert.Equal("-silent -check", autostart.Arguments);
+        }
+
+        [Fact]
+        public void AScheduledTaskReadBackFromTheDisabledListKeepsItsNameAndPath()
+        {
+            var saved = new DisabledAutostartCollection();
+            saved.Autostarts.Add(new AutostartScheduledTask("/nonexistent/updater.exe", "", "Updater", @"\Vendor\Updater", true, false));
+            var serializer = new XmlSerializer(typeof(DisabledAutostartCollection));
+            var stream = new MemoryStream();
+            serializer.Serialize(stream, saved);
+            stream.Position = 0;
+
+            var task = (AutostartScheduledTask)Assert.Single(((DisabledAutostartCollection)serializer.Deserialize(stream)).Autostarts);
+
+            Assert.Equal("Updater", task.Name);
+            Assert.Equal(@"\Vendor\Updater", task.Path);
         }
     }
 }

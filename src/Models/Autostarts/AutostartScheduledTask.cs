@@ -8,13 +8,13 @@ using System.Xml.Serialization;
 namespace VeltaLor.Models.Autostarts
 {
     /// <summary>
-    /// A startup entry backed by a Task Scheduler task. Name holds the display name that is used to
-    /// find the task again when enabling or disabling it.
+    /// A startup entry backed by a Task Scheduler task. Path, the task's full path, is used to find
+    /// the task again when enabling or disabling it.
     /// </summary>
     public class AutostartScheduledTask : Autostart
     {
         public String Path { get; set; }
-        private String Name { get; set; }
+        public String Name { get; set; }
 
         public AutostartScheduledTask(string filePath, string arguments, string displayName, string taskPath, bool user, bool enabled = true)
             : base(filePath, arguments, displayName, user, typeof(AutostartScheduledTask))
@@ -200,13 +200,13 @@ namespace VeltaLor.Models.Autostarts
         }
 
         /// <summary>
-        /// The task is looked up by display name across all folders. If none matches, FindTask
-        /// returns null and this throws, which repair catches.
+        /// The task is looked up by its path. If it is gone, GetTask returns null and this throws,
+        /// which repair catches.
         /// </summary>
         protected override void disable()
         {
             var ts = new TaskService();
-            var task = ts.FindTask(Name, true);
+            var task = ts.GetTask(Path);
             task.Enabled = false;
             task.RegisterChanges();
         }
@@ -214,7 +214,7 @@ namespace VeltaLor.Models.Autostarts
         protected override void enable()
         {
             var ts = new TaskService();
-            var task = ts.FindTask(Name, true);
+            var task = ts.GetTask(Path);
             task.Enabled = true;
             task.RegisterChanges();
         }
