@@ -184,6 +184,7 @@ namespace VeltaLor.Models.Autostarts
                 }
             }
 
+            ts.Dispose();
             return autostarts;
         }
 
@@ -205,18 +206,22 @@ namespace VeltaLor.Models.Autostarts
         /// </summary>
         protected override void disable()
         {
-            var ts = new TaskService();
-            var task = ts.GetTask(Path);
-            task.Enabled = false;
-            task.RegisterChanges();
+            using (var ts = new TaskService())
+            {
+                var task = ts.GetTask(Path);
+                task.Enabled = false;
+                task.RegisterChanges();
+            }
         }
 
         protected override void enable()
         {
-            var ts = new TaskService();
-            var task = ts.GetTask(Path);
-            task.Enabled = true;
-            task.RegisterChanges();
+            using (var ts = new TaskService())
+            {
+                var task = ts.GetTask(Path);
+                task.Enabled = true;
+                task.RegisterChanges();
+            }
         }
     }
 }
