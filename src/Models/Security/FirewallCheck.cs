@@ -27,7 +27,11 @@ namespace VeltaLor.Models.Security
 
             foreach (ManagementBaseObject product in GetSecurityCenterProducts(queryObj))
             {
-                if ((bool)product.GetPropertyValue("Enabled"))
+                // SecurityCenter2 has no Enabled property: its productState has the bit 0x1000 set
+                // while the product is on.
+                if (product.Properties.Cast<PropertyData>().Any(x => x.Name == "productState")
+                    ? ((uint)product.GetPropertyValue("productState") & 0x1000) != 0
+                    : (bool)product.GetPropertyValue("Enabled"))
                 {
                     enabled = true;
                 }
