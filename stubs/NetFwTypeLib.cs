@@ -8,7 +8,6 @@ namespace NetFwTypeLib
     public interface INetFwMgr
     {
         INetFwPolicy LocalPolicy { get; }
-        void RestoreDefaults();
     }
 
     public interface INetFwPolicy
@@ -18,6 +17,6 @@ namespace NetFwTypeLib
 
     public interface INetFwProfile
     {
-        bool FirewallEnabled { get; }
+        bool FirewallEnabled { get; set; }
     }
 }

@@ -61,9 +61,8 @@ namespace VeltaLor.Models.Security
 
             INetFwMgr mgr = (INetFwMgr)Activator.CreateInstance(type);
 
-            // Resets the Windows Firewall to its default configuration, not just its enabled
-            // state.
-            mgr.RestoreDefaults();
+            // Turns the Windows Firewall on and keeps the rest of its configuration.
+            mgr.LocalPolicy.CurrentProfile.FirewallEnabled = true;
 
             mgr = null;
 
