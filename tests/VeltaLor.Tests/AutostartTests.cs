@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -31,8 +32,14 @@ namespace VeltaLor.Tests
             TestRegistry.SetValue(TestRegistry.RunKey, Microsoft, "\"" + MicrosoftFile + "\" --tray");
 
             var category = new AutostartsCategory();
+            var progress = new ConcurrentQueue<double>();
+            category.ScanProgressChanged += x => progress.Enqueue(x);
+            // A listener that takes a moment lets the progress timer tick during the scan.
+            category.EnumFinished += () => Thread.Sleep(150);
             category.Scan(false);
 
+            // The scan has no delays to time its progress against: it still reports plain numbers.
+            Assert.All(progress, x => Assert.InRange(x, 0, 100));
             var missing = category.Autostarts.Single(x => x.DisplayName == Missing);
             Assert.Equal("/nonexistent/missing app.exe", missing.FilePath);
             Assert.Equal("/quiet", missing.Arguments);

@@ -90,14 +90,15 @@ namespace VeltaLor.Models.ScanCategories
             // delay of 500 and 10 entries at 200 + 100, it is 500 + 3000 = 3500 ms.
             var totalScanMilliseconds = _enumDelay + ((_autostartDelay + _recommendationDelay) * Autostarts.Count);
 
-            // Progress is timed against the estimate every 100 ms, whatever the real work does.
-            // The thread is aborted after the loop and 100 is reported explicitly.
+            // Progress is timed against the estimate every 100 ms, whatever the real work does;
+            // without delays there is nothing to time, and it is 100 at once. The thread is
+            // aborted after the loop and 100 is reported explicitly.
             var progressThread = new Thread(new ParameterizedThreadStart((b) =>
             {
                 var scanStart = (DateTime)b;
                 while (progress < 100)
                 {
-                    progress = ((DateTime.Now - scanStart).TotalMilliseconds / totalScanMilliseconds) * 100;
+                    progress = totalScanMilliseconds > 0 ? ((DateTime.Now - scanStart).TotalMilliseconds / totalScanMilliseconds) * 100 : 100;
                     RaiseScanProgressChanged(progress);
                     Thread.Sleep(100);
                 }
