@@ -1,3 +1,4 @@
+using Microsoft.Win32;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -97,6 +98,23 @@ namespace VeltaLor.Tests
 
             Assert.Equal("/opt/my tools/updater.exe", autostart.FilePath);
             Assert.Equal("-silent -check", autostart.Arguments);
+        }
+
+        [Fact]
+        public void AnEntryThatCannotBeDisabledStaysEnabledAndIsNotSavedAsDisabled()
+        {
+            TestRegistry.SetValue(TestRegistry.RunKey, Missing, "/nonexistent/missing.exe");
+            var category = new AutostartsCategory();
+            category.Scan(false);
+            // Without the right to change the Run key, deleting the value fails.
+            var entry = (AutostartRegistry)category.Autostarts.Single(x => x.DisplayName == Missing);
+            entry.Key.Key = Registry.CurrentUser.OpenSubKey(TestRegistry.RunKey);
+
+            repair(category);
+
+            Assert.True(entry.Enabled);
+            Assert.True(category.HasRecommendations);
+            Assert.DoesNotContain(Missing, File.ReadAllText(TestRegistry.DisabledAutostartsFile));
         }
 
         [Fact]

@@ -165,15 +165,16 @@ namespace VeltaLor.Models.ScanCategories
                     CurrentAutostartChanged(i);
                 }
 
+                // A failure is reported silently; the entry keeps its Enabled state.
                 if (i.Keep)
                 {
                     try
                     {
                         i.Enable();
                     }
-                    catch
+                    catch (Exception e)
                     {
-                        Debugger.Break();
+                        CrashReport.SilentlyReportCrash(e, "Error enabling autostart " + i.DisplayName);
                     }
                 }
                 else
@@ -182,9 +183,9 @@ namespace VeltaLor.Models.ScanCategories
                     {
                         i.Disable();
                     }
-                    catch
+                    catch (Exception e)
                     {
-                        Debugger.Break();
+                        CrashReport.SilentlyReportCrash(e, "Error disabling autostart " + i.DisplayName);
                     }
                 }
 
@@ -195,10 +196,11 @@ namespace VeltaLor.Models.ScanCategories
 
             // write not enabled autostarts to file
             var disableds = new DisabledAutostartCollection();
-            // Entries already disabled are re-enumerated after the changes and combined with those
-            // marked not to keep. An entry just disabled can therefore appear twice.
+            // Entries already disabled, and the scheduled tasks, are re-enumerated after the
+            // changes. The registry entries this repair disabled exist nowhere else, so they are
+            // added; an entry that failed to change is listed as it really is.
             disableds.Autostarts.AddRange(Autostart.EnumerateAll(true).Where(x => !x.Enabled));
-            disableds.Autostarts.AddRange(Autostarts.Where(x => !x.Keep));
+            disableds.Autostarts.AddRange(changingAutostarts.OfType<AutostartRegistry>().Where(x => !x.Enabled));
 
             var s = new XmlSerializer(typeof(DisabledAutostartCollection));
             var savePath = Path.Combine(Program.SettingsDirectory, "DisabledAutostarts");
