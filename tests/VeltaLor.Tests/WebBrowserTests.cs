@@ -55,12 +55,17 @@ namespace VeltaLor.Tests
             }
             Assert.False(category.HasRecommendations);
 
-            var done = new ManualResetEvent(false);
-            category.RepairFinished += () => done.Set();
+            var finished = new Semaphore(0, 10);
+            category.RepairFinished += () => finished.Release();
             category.Repair();
 
-            Assert.True(done.WaitOne(10000));
+            Assert.True(finished.WaitOne(10000));
             Assert.Equal(0, started);
+
+            // A second repair of the same category finishes once, too.
+            category.Repair();
+            Assert.True(finished.WaitOne(10000));
+            Assert.False(finished.WaitOne(500));
         }
     }
 }

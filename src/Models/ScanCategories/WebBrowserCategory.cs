@@ -80,7 +80,9 @@ namespace VeltaLor.Models.ScanCategories
 
             var browser = _repairQueue.Dequeue();
             // Each browser's RepairFinished starts the next one, so browsers are repaired one
-            // after another.
+            // after another. The handler is taken off first, so that a browser repaired before is
+            // not subscribed twice.
+            browser.RepairFinished -= check_RepairFinished;
             browser.RepairFinished += check_RepairFinished;
 
             if (CurrentWebBrowserChanged != null)
