@@ -50,8 +50,9 @@ namespace VeltaLor.Tests
             var fine = new TestCheck(false);
             var category = new SecurityCategory { SecurityChecks = new List<SecurityCheck> { problem, ignored, fine } };
             var done = new ManualResetEvent(false);
+            var repairs = 0;
             category.ScanFinished += () => done.Set();
-            category.RepairFinished += () => done.Set();
+            category.RepairFinished += () => { repairs++; done.Set(); };
 
             category.Scan();
             Assert.True(done.WaitOne(10000));
@@ -62,6 +63,14 @@ namespace VeltaLor.Tests
             Assert.True(done.WaitOne(10000));
 
             Assert.Equal(new[] { 1, 0, 0 }, new[] { problem.Repairs, ignored.Repairs, fine.Repairs });
+
+            // A second repair of the same category repairs and finishes once, too.
+            done.Reset();
+            category.Repair();
+            Assert.True(done.WaitOne(10000));
+            Thread.Sleep(200);
+            Assert.Equal(2, problem.Repairs);
+            Assert.Equal(2, repairs);
         }
     }
 }

@@ -57,6 +57,8 @@ namespace VeltaLor.Models.ScanCategories
             }
 
             var check = _repairQueue.Dequeue();
+            // Taken off first, so that a check repaired before is not subscribed twice.
+            check.RepairFinished -= check_RepairFinished;
             check.RepairFinished += check_RepairFinished;
             check.Repair();
         }
