@@ -43,14 +43,15 @@ namespace VeltaLor
         }
 
         /// <summary>
-        /// The serialized bytes are decoded with the system's default code page before being
-        /// form-encoded.
+        /// The serializer writes UTF-8 with a byte-order mark: it is read back as such, without the
+        /// mark, before being form-encoded.
         /// </summary>
         public string ToXml()
         {
             var stream = new MemoryStream();
             new XmlSerializer(typeof(CrashReport)).Serialize(stream, this);
-            return System.Text.Encoding.Default.GetString(stream.ToArray());
+            stream.Position = 0;
+            return new StreamReader(stream).ReadToEnd();
         }
 
         /// <summary>

@@ -53,7 +53,10 @@ namespace VeltaLor
                 var ser = new XmlSerializer(typeof(ScanInfo));
                 var ms = new MemoryStream();
                 ser.Serialize(ms, _scanInfo);
-                var reportStr = Encoding.Default.GetString(ms.ToArray());
+                // The serializer writes UTF-8 with a byte-order mark: it is read back as such,
+                // without the mark.
+                ms.Position = 0;
+                var reportStr = new StreamReader(ms).ReadToEnd();
                 // Any upload failure is swallowed, so the verification code is still shown when
                 // the server cannot be reached.
                 try

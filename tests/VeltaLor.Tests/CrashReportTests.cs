@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Text;
 using System.Web;
-using System.Xml.Serialization;
 using Xunit;
 
 namespace VeltaLor.Tests
@@ -13,14 +10,13 @@ namespace VeltaLor.Tests
         public void TheReportsXmlCarriesTheExceptionAndTheAdditionalInformation()
         {
             var ex = new InvalidOperationException("outer failure", new ArgumentException("inner failure"));
-            var stream = new MemoryStream();
-            new XmlSerializer(typeof(CrashReport)).Serialize(stream, new CrashReport(ex, "while testing", false));
-            var xml = Encoding.UTF8.GetString(stream.ToArray());
+            var xml = new CrashReport(ex, "while testing größe", false).ToXml();
 
+            Assert.StartsWith("<?xml", xml);
             Assert.Contains("<ExceptionType>System.InvalidOperationException</ExceptionType>", xml);
             Assert.Contains("<ExceptionMessage>outer failure</ExceptionMessage>", xml);
             Assert.Contains("inner failure", xml);
-            Assert.Contains("<AdditionalInformation>while testing</AdditionalInformation>", xml);
+            Assert.Contains("<AdditionalInformation>while testing größe</AdditionalInformation>", xml);
             Assert.Contains("<Silent>False</Silent>", xml);
         }
 
