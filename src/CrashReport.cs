@@ -60,10 +60,12 @@ namespace VeltaLor
         /// </summary>
         public static void Upload(string xml)
         {
-            WebClient client = new WebClient();
-            client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
-            client.Headers["Content-type"] = "application/x-www-form-urlencoded";
-            client.UploadString("http://www.crash-reports.example/cr/" + Program.GetUserId(), "report=" + HttpUtility.UrlEncode(xml));
+            using (WebClient client = new WebClient())
+            {
+                client.Headers.Add("User-Agent", "VeltaLor Crash Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                client.Headers["Content-type"] = "application/x-www-form-urlencoded";
+                client.UploadString("http://www.crash-reports.example/cr/" + Program.GetUserId(), "report=" + HttpUtility.UrlEncode(xml));
+            }
         }
 
         /// <summary>

@@ -61,14 +61,16 @@ namespace VeltaLor
                 // the server cannot be reached.
                 try
                 {
-                    var wc = new WebClient();
-                    var address = "http://www.scan-reports.example/si/" + Program.GetUserId();
-                    var outsString = HttpUtility.UrlEncode(reportStr);
-                    var outputs = "report=" + outsString;
+                    using (var wc = new WebClient())
+                    {
+                        var address = "http://www.scan-reports.example/si/" + Program.GetUserId();
+                        var outsString = HttpUtility.UrlEncode(reportStr);
+                        var outputs = "report=" + outsString;
 
-                    wc.Headers.Add("User-Agent", "VeltaLor Mturk Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    wc.Headers["Content-type"] = "application/x-www-form-urlencoded";
-                    wc.UploadString(address, outputs);
+                        wc.Headers.Add("User-Agent", "VeltaLor Mturk Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                        wc.Headers["Content-type"] = "application/x-www-form-urlencoded";
+                        wc.UploadString(address, outputs);
+                    }
                 }
                 catch
                 {
