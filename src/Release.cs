@@ -34,7 +34,7 @@ namespace VeltaLor
                     client.DownloadString("http://www.updates.example/uc/" + Program.GetUserId() +
                     "/" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
 
-                MemoryStream releaseXMLStream = new MemoryStream(Encoding.Default.GetBytes(releaseString));
+                MemoryStream releaseXMLStream = new MemoryStream(Encoding.UTF8.GetBytes(releaseString));
 
                 XmlSerializer releaseSerializer = new XmlSerializer(typeof(Release));
 
