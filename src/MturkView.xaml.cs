@@ -3,7 +3,6 @@ using System.IO;
 using System.Management;
 using System.Net;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Web;
 using System.Windows;
