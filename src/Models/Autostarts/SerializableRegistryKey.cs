@@ -23,9 +23,7 @@ namespace VeltaLor.Models.Autostarts
                 // is retried on the next access.
                 if (_key == null)
                 {
-                    RegistryHive hive = Hive;
-
-                    switch (hive)
+                    switch (Hive)
                     {
                         case RegistryHive.CurrentUser:
                             _key = Registry.CurrentUser.OpenSubKey(Subkey, true);
@@ -66,9 +64,7 @@ namespace VeltaLor.Models.Autostarts
 
             // Strips the hive root from the full name, so "HKEY_CURRENT_USER\Software\Example"
             // gives "Software\Example". A name without a backslash yields an empty subkey.
-            string subkey = Regex.Match(keyName, @".+?\\(.+)").Groups[1].Value;
-
-            Subkey = subkey;
+            Subkey = Regex.Match(keyName, @".+?\\(.+)").Groups[1].Value;
         }
         public SerializableRegistryKey()
         { }
