@@ -13,8 +13,7 @@ namespace VeltaLor.ViewModels
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
-                PropertyChangedEventArgs e = new PropertyChangedEventArgs(propertyName);
-                handler(this, e);
+                handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
     }
