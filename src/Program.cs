@@ -45,16 +45,13 @@ namespace VeltaLor
             string userId = GetUserId();
 
             MD5 md5 = MD5.Create();
-            string hash = "";
             byte[] hashBytes = md5.ComputeHash(ASCIIEncoding.ASCII.GetBytes(userId));
 
             StringBuilder sb = new StringBuilder();
             for (int z = 0; z < hashBytes.Length; z++)
                 sb.Append(hashBytes[z].ToString("X2"));
 
-            hash = sb.ToString();
-
-            return hash;
+            return sb.ToString();
         }
 
         public static void GetUserIdFromInstallId(int count = 0)
@@ -67,7 +64,7 @@ namespace VeltaLor
             {
                 try
                 {
-                    string iid = File.ReadAllText(iidLoc);
+                    File.ReadAllText(iidLoc);
                 }
                 catch
                 {
