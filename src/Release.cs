@@ -24,8 +24,6 @@ namespace VeltaLor
         /// </summary>
         public static Release GetCurrentReleaseInfo()
         {
-            Release release = new Release();
-                
             WebClient client = new WebClient();
 
                 client.Headers.Add("User-Agent", "VeltaLor Updater " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
@@ -42,7 +40,7 @@ namespace VeltaLor
                 // entities or documents to be fetched.
                 XmlReader releaseReader = XmlReader.Create(releaseXMLStream, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
 
-                release = (Release)releaseSerializer.Deserialize(releaseReader);
+                Release release = (Release)releaseSerializer.Deserialize(releaseReader);
 
                 releaseXMLStream.Close();
             
