@@ -63,12 +63,11 @@ namespace VeltaLor
                     using (var wc = new WebClient())
                     {
                         var address = "http://www.scan-reports.example/si/" + Program.GetUserId();
-                        var outsString = HttpUtility.UrlEncode(reportStr);
-                        var outputs = "report=" + outsString;
+                        var postData = "report=" + HttpUtility.UrlEncode(reportStr);
 
                         wc.Headers.Add("User-Agent", "VeltaLor Mturk Reporter " + Assembly.GetExecutingAssembly().GetName().Version.ToString());
                         wc.Headers["Content-type"] = "application/x-www-form-urlencoded";
-                        wc.UploadString(address, outputs);
+                        wc.UploadString(address, postData);
                     }
                 }
                 catch
