@@ -116,11 +116,11 @@ namespace VeltaLor.Models.ScanCategories
                 EnumFinished.Invoke();
             }
 
-            foreach (Autostart i in Autostarts)
+            foreach (Autostart autostart in Autostarts)
             {
                 if (CurrentAutostartChanged != null)
                 {
-                    CurrentAutostartChanged(i);
+                    CurrentAutostartChanged(autostart);
                 }
 
                 delayStart = DateTime.Now;
@@ -130,11 +130,11 @@ namespace VeltaLor.Models.ScanCategories
                     Thread.Sleep(delay);
                 }
 
-                i.GetRecommendation();
+                autostart.GetRecommendation();
                 // Disabled entries keep their disabled state, so Keep equals Enabled and repair
                 // leaves them untouched.
-                if (!i.Enabled)
-                    i.Keep = false;
+                if (!autostart.Enabled)
+                    autostart.Keep = false;
 
                 if (_recommendationDelay > 0)
                 {
@@ -154,37 +154,37 @@ namespace VeltaLor.Models.ScanCategories
 
             // Only entries whose state would change are touched. Progress is counted per changed
             // entry, so 2 of 4 done reports 50.
-            var changingAutostarts = Autostarts.Where(x => x.Enabled != x.Keep).ToList(); ;
+            var changingAutostarts = Autostarts.Where(x => x.Enabled != x.Keep).ToList();
             double repairProgress = 0;
             double autosForRepair = changingAutostarts.Count;
-            foreach (Autostart i in changingAutostarts)
+            foreach (Autostart autostart in changingAutostarts)
             {
                 if (CurrentAutostartChanged != null)
                 {
-                    CurrentAutostartChanged(i);
+                    CurrentAutostartChanged(autostart);
                 }
 
                 // A failure is reported silently; the entry keeps its Enabled state.
-                if (i.Keep)
+                if (autostart.Keep)
                 {
                     try
                     {
-                        i.Enable();
+                        autostart.Enable();
                     }
                     catch (Exception e)
                     {
-                        CrashReport.SilentlyReportCrash(e, "Error enabling autostart " + i.DisplayName);
+                        CrashReport.SilentlyReportCrash(e, "Error enabling autostart " + autostart.DisplayName);
                     }
                 }
                 else
                 {
                     try
                     {
-                        i.Disable();
+                        autostart.Disable();
                     }
                     catch (Exception e)
                     {
-                        CrashReport.SilentlyReportCrash(e, "Error disabling autostart " + i.DisplayName);
+                        CrashReport.SilentlyReportCrash(e, "Error disabling autostart " + autostart.DisplayName);
                     }
                 }
 
