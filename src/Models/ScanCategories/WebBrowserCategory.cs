@@ -31,21 +31,21 @@ namespace VeltaLor.Models.ScanCategories
         public WebBrowserCategory(int browserScanDelay = 0)
         {
             _browserScanDelay = browserScanDelay;
-            int minBrowserAge = 2500;
-            WebBrowsers = WebBrowser.GetBrowsers(minBrowserAge);
+            int actionDelay = 2500;
+            WebBrowsers = WebBrowser.GetBrowsers(actionDelay);
         }
 
         protected override void scan()
         {
-            foreach (var c in WebBrowsers)
+            foreach (var browser in WebBrowsers)
             {
                 if (CurrentWebBrowserChanged != null)
                 {
-                    CurrentWebBrowserChanged.Invoke(c);
+                    CurrentWebBrowserChanged.Invoke(browser);
                 }
 
                 var delayStart = DateTime.Now;
-                c.Scan();
+                browser.Scan();
                 // Sleeps only for what remains of the minimum. With a delay of 1000 and a scan
                 // taking 300 ms it sleeps 700 ms. A scan longer than the delay adds no wait.
                 var delayTime = _browserScanDelay - (int)(DateTime.Now - delayStart).TotalMilliseconds;
@@ -62,9 +62,9 @@ namespace VeltaLor.Models.ScanCategories
         {
             // Only browsers with actions are queued. An empty queue finishes the repair at once.
             _repairQueue = new Queue<WebBrowser>();
-            foreach (var i in WebBrowsers.Where(x => x.HasActions))
+            foreach (var browser in WebBrowsers.Where(x => x.HasActions))
             {
-                _repairQueue.Enqueue(i);
+                _repairQueue.Enqueue(browser);
             }
 
             repairNextBrowser();
@@ -82,8 +82,8 @@ namespace VeltaLor.Models.ScanCategories
             // Each browser's RepairFinished starts the next one, so browsers are repaired one
             // after another. The handler is taken off first, so that a browser repaired before is
             // not subscribed twice.
-            browser.RepairFinished -= check_RepairFinished;
-            browser.RepairFinished += check_RepairFinished;
+            browser.RepairFinished -= browser_RepairFinished;
+            browser.RepairFinished += browser_RepairFinished;
 
             if (CurrentWebBrowserChanged != null)
             {
@@ -96,7 +96,7 @@ namespace VeltaLor.Models.ScanCategories
         /// <summary>
         /// Finishes the category once the last queued browser reports done.
         /// </summary>
-        void check_RepairFinished()
+        void browser_RepairFinished()
         {
             if (_repairQueue.Count > 0)
             {
