@@ -63,10 +63,10 @@ namespace VeltaLor.ViewModels.ScanCategories
 
             // View models are built in the category's own location order. Dictionary.Add throws if
             // the same location appears twice.
-            foreach (var clean in _category.CleanableFileLocations)
+            foreach (var location in _category.CleanableFileLocations)
             {
-                CleanableFileLocations.Add(new CleanableFileLocationViewModel(clean));
-                _locationLookupTable.Add(clean, CleanableFileLocations[CleanableFileLocations.Count - 1]);
+                CleanableFileLocations.Add(new CleanableFileLocationViewModel(location));
+                _locationLookupTable.Add(location, CleanableFileLocations[CleanableFileLocations.Count - 1]);
             }
         }
 

@@ -19,9 +19,9 @@ namespace VeltaLor.Views.ScanCategoryResultsViews
         {
             // The sender's DataContext must be a CleanableFileLocationViewModel or the cast
             // throws. Clicking a border flips that location's Ignore flag.
-            CleanableFileLocationViewModel rightAwayCheck = (CleanableFileLocationViewModel)((Border)sender).DataContext;
+            CleanableFileLocationViewModel location = (CleanableFileLocationViewModel)((Border)sender).DataContext;
 
-            rightAwayCheck.Ignore = !rightAwayCheck.Ignore;
+            location.Ignore = !location.Ignore;
         }
     }
 }
