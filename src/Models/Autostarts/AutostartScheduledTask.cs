@@ -41,7 +41,7 @@ namespace VeltaLor.Models.Autostarts
             // "PC\USER" becomes "USER". Task UserIds are then compared in both the bare and the
             // prefixed form.
             var userName = System.Security.Principal.WindowsIdentity.GetCurrent().Name.ToUpper().Replace(machineName + "\\", "");
-            var userName2 = machineName + "\\" + userName;
+            var prefixedUserName = machineName + "\\" + userName;
 
             var groups = new List<string>();
             foreach (var group in System.Security.Principal.WindowsIdentity.GetCurrent().Groups)
@@ -89,7 +89,7 @@ namespace VeltaLor.Models.Autostarts
                         case TaskLogonType.Password:
                         case TaskLogonType.S4U:
                             var usr = task.Definition.Principal.UserId.ToUpper();
-                            if (usr == userName || usr == userName2)
+                            if (usr == userName || usr == prefixedUserName)
                             {
                                 user = true;
                                 isUser = true;
@@ -139,8 +139,8 @@ namespace VeltaLor.Models.Autostarts
                                             }
                                             catch (Exception e)
                                             {
-                                                var args2 = string.Format("AutostartScheduledTask constructor parameters: \n\nfilePath: {0}\narguments: {1}\ndisplayName: {2}\ntaskPath: {3}\nuser: {4}\nenabled: {5}\n", exec.Path, args, task.Name, task.Path, isUser, task.Enabled);
-                                                CrashReport.SilentlyReportCrash(e, args2);
+                                                var constructorParameters = string.Format("AutostartScheduledTask constructor parameters: \n\nfilePath: {0}\narguments: {1}\ndisplayName: {2}\ntaskPath: {3}\nuser: {4}\nenabled: {5}\n", exec.Path, args, task.Name, task.Path, isUser, task.Enabled);
+                                                CrashReport.SilentlyReportCrash(e, constructorParameters);
                                             }
                                         }
                                     }
