@@ -34,11 +34,11 @@ namespace VeltaLor.ViewModels.WebBrowsers
         public InstallActionViewModel(WebBrowserAction action)
             : base(action)
         {
-            (action as InstallAction).DownloadProgressChanged += new InstallAction.DownloadProgressChangedHandler(WebBrowserActionViewModel_DownloadProgressChanged);
-            (action as InstallAction).InstallStarted += new InstallAction.InstallStartedHandler(WebBrowserActionViewModel_InstallStarted);
+            (action as InstallAction).DownloadProgressChanged += new InstallAction.DownloadProgressChangedHandler(InstallActionViewModel_DownloadProgressChanged);
+            (action as InstallAction).InstallStarted += new InstallAction.InstallStartedHandler(InstallActionViewModel_InstallStarted);
         }
 
-        void WebBrowserActionViewModel_InstallStarted()
+        void InstallActionViewModel_InstallStarted()
         {
             InstallStarted = true;
         }
@@ -46,7 +46,7 @@ namespace VeltaLor.ViewModels.WebBrowsers
         /// <summary>
         /// Progress is forwarded unchanged, so its scale is whatever InstallAction reports.
         /// </summary>
-        void WebBrowserActionViewModel_DownloadProgressChanged(double progress)
+        void InstallActionViewModel_DownloadProgressChanged(double progress)
         {
             DownloadProgress = progress;
         }
